@@ -65,6 +65,7 @@ namespace PrintAgent.Models
             ZPL_GK420D = 3,
             PNG = 4,
             PDF = 5,
+            A5A4 = 6,
         }
 
         [DataMember(IsRequired = true)]
