@@ -435,8 +435,8 @@ namespace PrintAgent2
 		{
 			try
 			{
-				// Subscribes once per bind; the list only arrives through this event, and the
-				// table reloads only here.
+				// Subscribes once per bind; the list only arrives through this event, which also
+				// reloads the table.
 				Settings.EventLogsChanged += new EventLogsHandler (Settings_EventLogsChanged);
 
 				// Fire Settings open event
@@ -461,12 +461,12 @@ namespace PrintAgent2
 		/// <param name="list">List.</param>
 		void Settings_EventLogsChanged (List<EventMessage> list)
 		{
-			// Newest first; the table reads this list directly, but nothing here reloads the table
-			// after the list changes.
+			// Newest first; the table reads this list directly and is reloaded on the main thread.
 			try
 			{
 				// Update and sort by date
 				this.EventLogs = list.OrderByDescending (p => p.EventDT).ToList ();
+				this.InvokeOnMainThread (() => this.tableViewEvents.ReloadData ());
 			}
 			catch (Exception ex)
 			{

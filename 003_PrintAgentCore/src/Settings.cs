@@ -23,7 +23,7 @@ namespace PrintAgent.Core
 		public static event EventLogsHandler EventLogsChanged;
 
 		public static string Folder {
-			get { return Path.Combine (Environment.GetFolderPath (Environment.SpecialFolder.ApplicationData), "PrintAgent2"); }
+			get { return Path.Combine (Environment.GetFolderPath (Environment.SpecialFolder.ApplicationData, Environment.SpecialFolderOption.DoNotVerify), "PrintAgent2"); }
 		}
 
 		public static string DatabasePath {

@@ -55,7 +55,7 @@ namespace PrintServer
 					var printers = session.Agent.Printers;
 					var index = printers.FindIndex (p => p.Id == printer.Id);
 					if (printer.Id == 0)
-						printer.Id = state.NextId ();
+						printer.Id = state.NextPrinterId ();
 					else if (index < 0)
 						return Results.NotFound ();
 					printer.PrintAgentId = session.Agent.Id;
@@ -89,7 +89,7 @@ namespace PrintServer
 						return Results.NotFound ("no agent " + request.AgentId);
 					var printer = agent.Printers.FirstOrDefault (p => request.PrinterId == 0 || p.Id == request.PrinterId);
 					job = new PrintQueue {
-						Id = state.NextId (), PrintAgentId = agent.Id, SiteId = agent.SiteId, PrinterId = printer?.Id ?? 0,
+						Id = state.Jobs.Count + 1, PrintAgentId = agent.Id, SiteId = agent.SiteId, PrinterId = printer?.Id ?? 0,
 						PrintType = PrintQueue.PrintTypeEnum.Labels, CreatedDT = DateTime.Now, FileBinary = request.FileBinary,
 						ConsignmentNumber = request.Connote, LabelTypeId = printer?.LabelTypeId ?? 0,
 						OrientationId = printer?.OrientationId ?? 0, Rotate = printer?.Rotate ?? false,
@@ -184,7 +184,7 @@ namespace PrintServer
 	public class ServerState
 	{
 		readonly Dictionary<string, Session> sessions = new Dictionary<string, Session> ();
-		int lastId;
+		int lastPrinterId;
 
 		public ServerState (string dataFile)
 		{
@@ -200,9 +200,9 @@ namespace PrintServer
 		public List<PrintAgent.Models.PrintAgent> Agents { get; } = new List<PrintAgent.Models.PrintAgent> ();
 		public List<QueuedJob> Jobs { get; } = new List<QueuedJob> ();
 
-		public int NextId ()
+		public int NextPrinterId ()
 		{
-			return ++lastId;
+			return ++lastPrinterId;
 		}
 
 		/// <summary>Finds or makes the agent of the request's UId and issues a token for it.</summary>
@@ -214,7 +214,7 @@ namespace PrintServer
 			var agent = Agents.FirstOrDefault (a => a.UId == request.UId);
 			if (agent == null) {
 				agent = new PrintAgent.Models.PrintAgent {
-					Id = NextId (), UId = request.UId, AgentName = request.MachineName,
+					Id = Agents.Count + 1, UId = request.UId, AgentName = request.MachineName,
 					SiteId = user.Sites [0].Id, SiteName = user.Sites [0].Name, Printers = new List<PrintAgentPrinter> ()
 				};
 				Agents.Add (agent);
