@@ -89,7 +89,7 @@ namespace PrintAgent.Tests
         }
 
         [Fact]
-        public void Reconnect_ConnectsOnce_AndReportsAFailure()
+        public void Reconnect_ReportsAFailure_ThenConnectsOnce()
         {
             Harness.Registered("Label_Printer");
             var changes = new List<string>();
@@ -97,18 +97,17 @@ namespace PrintAgent.Tests
             PrintConnection.StatusChanging += handler;
             try
             {
-                PrintConnection.Reconnect(true);
-                Assert.Equal("Connecting>Connected", changes.Last());
-                var count = changes.Count;
-                PrintConnection.Reconnect(false);
-                Assert.Equal(count, changes.Count);
-                Assert.Equal("Connected", PrintConnection.CurrentConnectionState);
-
-                changes.Clear();
                 Settings.ServerUrl = "http://localhost:1/";
                 PrintConnection.Reconnect(true);
                 Assert.Equal("Disconnected", PrintConnection.CurrentConnectionState);
                 Assert.Equal("Connecting>Disconnected", changes.Last());
+
+                Settings.ServerUrl = Harness.ServerUrl;
+                PrintConnection.Reconnect(false);
+                Assert.Equal("Connected", PrintConnection.CurrentConnectionState);
+                Assert.Equal(new[] { "Disconnected>Connecting", "Connecting>Connected" }, changes.Skip(changes.Count - 2));
+                PrintConnection.Reconnect(false);
+                Assert.Equal(4, changes.Count);
             }
             finally
             {
