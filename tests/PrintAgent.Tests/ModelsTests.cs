@@ -14,6 +14,7 @@ namespace PrintAgent.Tests
         {
             Assert.Equal("NEW ZEALAND", GeoHelper.CountryName("NZ"));
             Assert.Equal("UNITED KINGDOM", new Address { CountryCode = "GB" }.CountryName);
+            Assert.Equal("FRANCE", GeoHelper.CountryName("FRANCE"));
             Assert.Equal(string.Empty, GeoHelper.CountryName("gb"));
             Assert.Equal(string.Empty, GeoHelper.CountryName("New Zealand"));
             Assert.Equal(string.Empty, GeoHelper.CountryName("QQ"));
