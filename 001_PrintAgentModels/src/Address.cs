@@ -61,14 +61,15 @@ namespace PrintAgent.Models
         }
 
         /// <summary>
-        /// Skips StreetNo when StreetName already begins with it, so "12" and "12 High St" give "12
-        /// High St", not "12 12 High St". StartsWith throws if either part has been set to null.
+        /// Skips StreetNo when StreetName already begins with it and a space, so "12" and "12 High St"
+        /// give "12 High St", not "12 12 High St", while "1" and "10 High St" give "1 10 High St".
+        /// StartsWith throws if StreetName has been set to null.
         /// </summary>
         public string StreetAddress
         {
             get
             {
-                if (this.StreetName.StartsWith(this.StreetNo))
+                if (this.StreetName.StartsWith(this.StreetNo + " "))
                 {
                     return this.StreetName;
                 }

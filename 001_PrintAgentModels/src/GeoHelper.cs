@@ -20,9 +20,11 @@ namespace PrintAgent.Models
             // and reused by every later call.
             if (countries == null)
             {
+                // Filled in a local table and stored in the field only when whole, so a call on
+                // another thread never reads or adds to a part-filled table.
                 // Dictionary.Add throws on a duplicate key, so each code may appear only once in
                 // the list below.
-                countries = new Dictionary<string, string>();
+                var countries = new Dictionary<string, string>();
                 // Keys are upper-case and matched with the default case-sensitive comparer, so
                 // "gb" finds nothing while "GB" gives "UNITED KINGDOM".
                 countries.Add("AF", "AFGHANISTAN");
@@ -275,6 +277,7 @@ namespace PrintAgent.Models
                 countries.Add("ZW", "ZIMBABWE");
                 // "TP" sits alongside "TL", so both codes resolve, each to its own name.
                 countries.Add("TP", "EAST TIMOR");
+                GeoHelper.countries = countries;
             }
             // A known code maps to its name, for example "NZ" gives "NEW ZEALAND".
             if (countries.ContainsKey(alpha2))

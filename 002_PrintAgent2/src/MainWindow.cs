@@ -133,9 +133,8 @@ namespace PrintAgent2.Extends
 			case "COLUMN_PARTS":
 				return (NSString)m.Parts.ToString();
 			case "COLUMN_QUEUED":
-				// Two-digit year and month name, then 24-hour time, e.g. "24-Mar 14:05"; the day
-				// of month is not shown.
-				return (NSString)m.QueuedDT.ToString("yy-MMM HH:mm");
+				// Day of month and month name, then 24-hour time, e.g. "24-Mar 14:05".
+				return (NSString)m.QueuedDT.ToString("dd-MMM HH:mm");
 			case "COLUMN_BY":
 				// Lowercased so the same user shows one way whatever case the server returns.
 				return (NSString)m.QueuedBy.ToLowerInvariant();

@@ -31,6 +31,11 @@ namespace PrintAgent2
 		/// </summary>
 		internal List<Contact> _sites = new List<Contact>();
 
+		/// <summary>
+		/// Set once StartSingalR has added its handlers and keep-alive timer.
+		/// </summary>
+		private bool _signalRStarted;
+
 		#region -----[ Constructors; Override: AwakeFromNib; Window ]-----
 		public MainWindowController (IntPtr handle) : base (handle)
 		{
@@ -66,7 +71,7 @@ namespace PrintAgent2
 			// Check for registration
 			if (!Settings.IsRegistered)
 				this.PromptForLogIn ();
-			else
+			if (Settings.IsRegistered)
 				this.StartSingalR ();
 
 			// Bind Sites, Printer, Events and Print queue
@@ -125,12 +130,19 @@ namespace PrintAgent2
 		/// </summary>
 		private void StartSingalR()
 		{
-			// Handlers are added each time this runs, so the reconnect button stacks duplicate
-			// StatusChanging and PrintRequestReceived handlers.
 			try
 			{
 				// Connect
 				PrintAgent.Core.PrintConnection.Reconnect (false);
+
+				// Handlers and the keep-alive timer are added on the first run only; a later run
+				// (the reconnect button) just connects and shows the state.
+				if (_signalRStarted)
+				{
+					this.ConnectionStatusUpdate();
+					return;
+				}
+				_signalRStarted = true;
 
 				// React to the connection status changes
 				PrintAgent.Core.PrintConnection.StatusChanging += (oldState, newState) => 
@@ -188,8 +200,7 @@ namespace PrintAgent2
 			// Setup a "keep-alive" (re)connection thread, every 45 seconds
 			try 
 			{
-				// Every call adds another 45 second timer and none is stopped, so repeated
-				// reconnects multiply the periodic Reconnect calls.
+				// One 45 second timer for the life of the window, started on the first run.
 				var worker = new BackgroundWorker ();
 				worker.DoWork += (object sender, DoWorkEventArgs e) => 
 					{
@@ -328,9 +339,9 @@ namespace PrintAgent2
 		void btnSave (NSObject sender)
 		{
 		try {
-				// Update the selected site
-				var selected = _sites[(int)comboBoxSites.SelectedIndex];
-				if (selected.Id != Settings.CurrentSiteId)
+				// Update the selected site, if one is selected
+				var selected = comboBoxSites.SelectedIndex < 0 ? null : _sites[(int)comboBoxSites.SelectedIndex];
+				if (selected != null && selected.Id != Settings.CurrentSiteId)
 				{
 					// Update memory config
 					Settings.CurrentSiteId = selected.Id;
@@ -382,7 +393,7 @@ namespace PrintAgent2
 		}
 
 		/// <summary>
-		/// StartSingalR attaches more handlers and another timer each time; see the notes there.
+		/// StartSingalR adds its handlers and timer on the first run only; see the notes there.
 		/// </summary>
 		[Action ("btnReconnect:")]
 		void btnReconnect (NSObject sender)
@@ -461,12 +472,13 @@ namespace PrintAgent2
 		/// <param name="list">List.</param>
 		void Settings_EventLogsChanged (List<EventMessage> list)
 		{
-			// Newest first; the table reads this list directly and is reloaded on the main thread.
+			// Newest first; the table reads this list directly and is reloaded on the main thread,
+			// without waiting, so a print run holding its lock never waits for the UI.
 			try
 			{
 				// Update and sort by date
 				this.EventLogs = list.OrderByDescending (p => p.EventDT).ToList ();
-				this.InvokeOnMainThread (() => this.tableViewEvents.ReloadData ());
+				this.BeginInvokeOnMainThread (() => this.tableViewEvents.ReloadData ());
 			}
 			catch (Exception ex)
 			{

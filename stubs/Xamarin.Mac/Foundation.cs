@@ -52,6 +52,12 @@ namespace Foundation
 		{
 			AppKit.NSApplication.RunOnMainThread (action);
 		}
+
+		/// <summary>Posts to the run loop and returns at once; runs at once when no run loop runs.</summary>
+		public void BeginInvokeOnMainThread (Action action)
+		{
+			AppKit.NSApplication.PostToMainThread (action);
+		}
 	}
 
 	public class NSString : NSObject

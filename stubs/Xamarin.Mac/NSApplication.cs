@@ -113,6 +113,17 @@ namespace AppKit
 			error?.Throw ();
 		}
 
+		internal static void PostToMainThread (Action action)
+		{
+			lock (gate) {
+				if (running) {
+					work.Add (action);
+					return;
+				}
+			}
+			action ();
+		}
+
 		static void RunLoop (Func<bool> stop)
 		{
 			while (!quit && !stop ())

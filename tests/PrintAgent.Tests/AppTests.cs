@@ -1,5 +1,8 @@
 using System;
+using System.IO;
+using System.Linq;
 using System.Text.RegularExpressions;
+using System.Threading;
 using PrintAgent.Core;
 using Xunit;
 
@@ -27,8 +30,19 @@ namespace PrintAgent.Tests
             Assert.Contains("comboBoxSites: \"Auckland Depot\" (selected 0) items [Auckland Depot | Wellington Store]", shown);
             Assert.Contains("items [Label_Printer | Office_Printer]", shown);
             Assert.Contains("Opened settings", shown);
+            Assert.Contains("textConnectionState: \"Connected\"", shown);
 
+            // Reconnecting adds no second set of handlers: a change of state is traced as often as before.
+            var trace = Path.Combine(Settings.Folder, "trace.log");
+            int Traced() => File.Exists(trace) ? Regex.Matches(File.ReadAllText(trace), "Connecting - > Connected").Count : 0;
+            var start = Traced();
+            PrintConnection.Reconnect(true);
+            var once = Traced() - start;
+            Assert.True(once > 0);
             app.Do("click btnReconnect:");
+            app.Do("click btnReconnect:");
+            PrintConnection.Reconnect(true);
+            Assert.Equal(2 * once, Traced() - start);
             Assert.Contains("textConnectionState: \"Connected\"", app.Do("show"));
             app.Quit();
             Assert.True(Settings.IsRegistered);
@@ -95,14 +109,28 @@ namespace PrintAgent.Tests
         {
             Harness.Registered("Label_Printer");
             var label = "N\nA50,50,0,4,1,1,N,\"" + Guid.NewGuid() + "\"\nP1\n";
-            Harness.Queue(label);
+            var id = Harness.Queue(label);
+            Harness.Server.Jobs.Single(j => j.Job.Id == id).Summary.QueuedDT = new DateTime(2026, 3, 24, 14, 5, 0);
             var app = new AppRun();
             app.Do("click btnRefresh:");
-            Assert.Contains("Kiwi Books | " + label + " | Te Aro, WGN | 2 |", app.Do("show"));
+            Assert.Contains("Kiwi Books | " + label + " | Te Aro, WGN | 2 | 24-Mar 14:05 | ann@example.com", app.Do("show"));
             app.Do("click btnPrint:");
             Harness.WaitFor(() => Harness.Printed("Label_Printer").Contains(label));
             app.Do("click btnRefresh:");
             Assert.DoesNotContain("Kiwi Books | " + label, app.Do("show"));
+
+            // Print pressed while another run is printing: the app waits for that run, then goes on.
+            Harness.Queue(label);
+            var started = Path.Combine(Settings.Folder, "lp-started");
+            Harness.WithLp("touch " + started + "\nsleep 1\nexec /usr/bin/lp \"$@\"", () =>
+            {
+                var run = new Thread(() => new PrintManager().PrintQueued());
+                run.Start();
+                Harness.WaitFor(() => File.Exists(started));
+                app.Do("click btnPrint:");
+                run.Join();
+            });
+            Assert.Empty(Settings.Proxy.Get_PendingPrintJobs());
             app.Quit();
         }
     }

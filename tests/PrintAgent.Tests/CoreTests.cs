@@ -63,10 +63,7 @@ namespace PrintAgent.Tests
         public void PrintQueued_SendsLabelsRaw_AndDocumentsWithTheirOrientation()
         {
             Harness.Registered("Label_Printer");
-            var folder = Directory.CreateTempSubdirectory().FullName;
-            var log = Path.Combine(folder, "lp.log");
-            File.WriteAllText(Path.Combine(folder, "lp"), "#!/bin/sh\necho \"$@\" >> " + log + "\n");
-            File.SetUnixFileMode(Path.Combine(folder, "lp"), UnixFileMode.UserRead | UnixFileMode.UserExecute);
+            var log = Path.Combine(Directory.CreateTempSubdirectory().FullName, "lp.log");
             var jobs = new[] {
                 (PrintAgentPrinter.LabelTypeEnum.EPL_LP2844, PrintAgentPrinter.OrientationEnum.Potrait, true, "raw"),
                 (PrintAgentPrinter.LabelTypeEnum.PDF, PrintAgentPrinter.OrientationEnum.Potrait, false, "orientation-requested=3"),
@@ -81,10 +78,7 @@ namespace PrintAgent.Tests
             }
             Settings.RefreshPrinters();
 
-            var path = Environment.GetEnvironmentVariable("PATH");
-            Environment.SetEnvironmentVariable("PATH", folder + ":" + path);
-            try { new PrintManager().PrintQueued(); }
-            finally { Environment.SetEnvironmentVariable("PATH", path); }
+            Harness.WithLp("echo \"$@\" >> " + log, () => new PrintManager().PrintQueued());
             Assert.Equal(jobs.Select(j => "-d Label_Printer -o " + j.Item4), File.ReadAllLines(log));
         }
 

@@ -66,6 +66,18 @@ namespace PrintAgent.Tests
             return File.Exists(file) ? File.ReadAllText(file) : string.Empty;
         }
 
+        /// <summary>Runs the action with an lp of the given shell script first on PATH.</summary>
+        public static void WithLp(string script, Action action)
+        {
+            var folder = Directory.CreateTempSubdirectory().FullName;
+            File.WriteAllText(Path.Combine(folder, "lp"), "#!/bin/sh\n" + script + "\n");
+            File.SetUnixFileMode(Path.Combine(folder, "lp"), UnixFileMode.UserRead | UnixFileMode.UserExecute);
+            var path = Environment.GetEnvironmentVariable("PATH");
+            Environment.SetEnvironmentVariable("PATH", folder + ":" + path);
+            try { action(); }
+            finally { Environment.SetEnvironmentVariable("PATH", path); }
+        }
+
         public static void WaitFor(Func<bool> condition)
         {
             for (var i = 0; i < 200 && !condition(); i++)
