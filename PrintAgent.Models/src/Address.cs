@@ -12,10 +12,9 @@ namespace PrintAgent.Models
     {
         public Address()
         {
-            string empty = string.Empty;
-            StreetName = empty;
-            StreetNo = empty;
-            BuildingName = empty;
+            StreetName = string.Empty;
+            StreetNo = string.Empty;
+            BuildingName = string.Empty;
             // New addresses default to New Zealand.
             CountryCode = "NZ";
         }

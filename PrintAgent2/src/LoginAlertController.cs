@@ -78,7 +78,6 @@ namespace PrintAgent2
 		[Action ("SignInButton:")]
 		void SignInButton (NSObject sender)
 		{
-			bool valid = false;
 			// The proxy call runs on the main thread, so the window does not respond while it
 			// validates.
 			try
@@ -87,7 +86,7 @@ namespace PrintAgent2
 				this.ProgressText.StringValue = "Validating";
 
 				// Validate
-				valid = Settings.Proxy.ValidateUser (this.SignInText.StringValue, this.PasswordText.StringValue);
+				var valid = Settings.Proxy.ValidateUser (this.SignInText.StringValue, this.PasswordText.StringValue);
 
 				if (valid)
 				{

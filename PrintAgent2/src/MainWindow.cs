@@ -116,13 +116,13 @@ namespace PrintAgent2.Extends
 		public override NSObject GetObjectValue (NSTableView tableView, NSTableColumn tableColumn, nint row)
 		{
 			// Get the Identifier for faster lookup and switching
-			NSString ident =  (NSString)tableColumn.Identifier.ToString ();
+			string ident = tableColumn.Identifier.ToString ();
 
 			// Retrieve the queued job
 			var m = MyController.Queue [(int)row];
 
 			// What are we being asked for?
-			switch ((string)ident) 
+			switch (ident) 
 			{
 			case "COLUMN_CONSIGNEE":
 				return (NSString)m.Consignee;
