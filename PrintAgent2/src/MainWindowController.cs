@@ -102,8 +102,7 @@ namespace PrintAgent2
 			if (login_alert.Cancelled || !login_alert.LoginPassed) 
 			{
 				// Close the window
-				var win = this.Window;
-				win.Close ();
+				this.Window.Close ();
 			}
 		}
 
@@ -172,12 +171,11 @@ namespace PrintAgent2
 				PrintAgent.Core.PrintConnection.PrintRequestReceived += () =>
 				{
 					// Start a print manager process
-					PrintManager pm = null;
 					try 
 					{
 						// A new PrintManager per notification; a failure is logged and does not
 						// take the connection handler down.
-						pm = new PrintManager();
+						var pm = new PrintManager();
 						pm.PrintQueued ();
 					} 
 					catch (Exception ex) 
