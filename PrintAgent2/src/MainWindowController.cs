@@ -32,7 +32,7 @@ namespace PrintAgent2
 		internal List<Contact> _sites = new List<Contact>();
 
 		/// <summary>
-		/// Set once StartSingalR has added its handlers and keep-alive timer.
+		/// Set once StartSignalR has added its handlers and keep-alive timer.
 		/// </summary>
 		private bool _signalRStarted;
 
@@ -72,7 +72,7 @@ namespace PrintAgent2
 			if (!Settings.IsRegistered)
 				this.PromptForLogIn ();
 			if (Settings.IsRegistered)
-				this.StartSingalR ();
+				this.StartSignalR ();
 
 			// Bind Sites, Printer, Events and Print queue
 			this.BindPresets ();
@@ -125,9 +125,9 @@ namespace PrintAgent2
 		}
 
 		/// <summary>
-		/// Start SingalR connection to Hub
+		/// Start SignalR connection to Hub
 		/// </summary>
-		private void StartSingalR()
+		private void StartSignalR()
 		{
 			try
 			{
@@ -391,13 +391,13 @@ namespace PrintAgent2
 		}
 
 		/// <summary>
-		/// StartSingalR adds its handlers and timer on the first run only; see the notes there.
+		/// StartSignalR adds its handlers and timer on the first run only; see the notes there.
 		/// </summary>
 		[Action ("btnReconnect:")]
 		void btnReconnect (NSObject sender)
 		{
 			// Drop the connection (if any) and re-start
-			this.StartSingalR ();
+			this.StartSignalR ();
 		}
 		#endregion
 
