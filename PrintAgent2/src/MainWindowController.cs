@@ -565,35 +565,35 @@ namespace PrintAgent2
 		/// </summary>
 		private class PrintersDataSouce : NSComboBoxDataSource
 		{
-			List<string> countries = new List<string>();
+			List<string> items = new List<string>();
 
 			public PrintersDataSouce (List<string> list)
 			{
-				countries = list;
+				items = list;
 			}
 
 			public override string CompletedString (NSComboBox comboBox, string uncompletedString)
 			{
 				// Returns the first item starting with the typed text, or null when nothing
 				// matches.
-				return countries.Find(n => n.StartsWith(uncompletedString, StringComparison.OrdinalIgnoreCase));
+				return items.Find(n => n.StartsWith(uncompletedString, StringComparison.OrdinalIgnoreCase));
 			}
 
 			public override int IndexOfItem (NSComboBox comboBox, string value)
 			{
 				// Returns -1 when the value is not in the list.
-				return countries.FindIndex (n => n.Equals (value, StringComparison.OrdinalIgnoreCase));
+				return items.FindIndex (n => n.Equals (value, StringComparison.OrdinalIgnoreCase));
 			}
 
 			public override int ItemCount (NSComboBox comboBox)
 			{
-				return countries.Count;
+				return items.Count;
 			}
 
 			public override NSObject ObjectValueForItem (NSComboBox comboBox, int index)
 			{
 				// Index must be in range; the combo box asks only below ItemCount.
-				return NSObject.FromObject (countries[index]);
+				return NSObject.FromObject (items[index]);
 			}
 		}
 		#endregion
@@ -608,21 +608,21 @@ namespace PrintAgent2
 			/// Keeps the same list instance passed in, so it shares indexes with the controller's
 			/// _sites.
 			/// </summary>
-			List<Contact> countries = new List<Contact>();
+			List<Contact> sites = new List<Contact>();
 
 			public DataSouceSites (List<Contact> list)
 			{
-				countries = list;
+				sites = list;
 			}
 
 			public override int ItemCount (NSComboBox comboBox)
 			{
-				return countries.Count;
+				return sites.Count;
 			}
 
 			public override NSObject ObjectValueForItem (NSComboBox comboBox, int index)
 			{
-				return NSObject.FromObject (countries[index].Name);
+				return NSObject.FromObject (sites[index].Name);
 			}
 		}
 		#endregion
